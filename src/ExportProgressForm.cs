@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Aspose.Email.Outlook;
+using Aspose.Email.Outlook.Pst;
 
 public sealed partial class ExportProgressForm : Form
 {
@@ -65,6 +67,62 @@ public sealed partial class ExportProgressForm : Form
         this.endDate = EndDate;
         this.preserveFolders = PreserveFolder;
         this.sourceTreeView.Nodes.Add((TreeNode)Source.Nodes[0].Clone());
+    }
+
+    private void ExportProgressForm_Load(object sender, EventArgs e)
+    {
+        this.progressBar.Maximum = this.sourceTreeView.GetNodeCount(true);
+        this.exportThread = new Thread(this.RunExport);
+        this.exportThread.Start();
+    }
+
+    private void RunExport()
+    {
+        PersonalStorage storage = PersonalStorage.Create(this.backupFilePath, FileFormatVersion.Unicode);
+        try
+        {
+            storage.Store.ChangeDisplayName(Path.GetFileNameWithoutExtension(this.pstPath));
+            this.CopyFolders(this.sourceTreeView.Nodes[0], storage.RootFolder);
+        }
+        finally
+        {
+            storage.Dispose();
+        }
+        this.Invoke(new MethodInvoker(() => this.DialogResult = this.cancelRequested ? DialogResult.Cancel : DialogResult.OK));
+    }
+
+    // Checked folders are copied with their messages inside the date range; with preserveFolders each
+    // one becomes a subfolder of the copy of its parent, else all messages go into the root folder.
+    private void CopyFolders(TreeNode parentNode, FolderInfo parent)
+    {
+        foreach (TreeNode node in parentNode.Nodes)
+        {
+            if (this.cancelRequested)
+                return;
+            FolderInfo target = parent;
+            FolderInfo folder = node.Tag as FolderInfo;
+            if (node.Checked && folder != null)
+            {
+                string name = folder.DisplayName;
+                foreach (char invalidChar in this.invalidFileNameChars)
+                    name = name.Replace(invalidChar, '-');
+                if (this.preserveFolders)
+                    target = parent.AddSubFolder(name);
+                this.Invoke(new MethodInvoker(() => this.statusLabel.Text = name));
+                foreach (MapiMessage message in folder.EnumerateMapiMessages())
+                {
+                    if (message.DeliveryTime.Date >= this.startDate.Date && message.DeliveryTime.Date <= this.endDate.Date)
+                        target.AddMessage(message);
+                }
+            }
+            this.Invoke(new MethodInvoker(() => this.progressBar.Value += 1));
+            this.CopyFolders(node, target);
+        }
+    }
+
+    private void CancelButton_Click(object sender, EventArgs e)
+    {
+        this.cancelRequested = true;
     }
 
     protected override void Dispose(bool disposing)

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using Aspose.Email.Mail;
 using Aspose.Email.Outlook;
+using Aspose.Email.Outlook.Pst;
 
 public sealed partial class OutlookViewerForm : Form
 {
@@ -154,6 +156,131 @@ public sealed partial class OutlookViewerForm : Form
         this.previewTabControl.Height = 535;
         this.headerPanel.Size = new Size(450, 120);
         this.computerNode = new TreeNode(Environment.MachineName, 0, 0);
+        this.folderTreeView.Nodes.Add(this.computerNode);
+    }
+
+    private void OpenFolder_Click(object sender, EventArgs e)
+    {
+        if (this.folderBrowserDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+            this.OpenFolder(this.folderBrowserDialog.SelectedPath);
+    }
+
+    private void OpenFolder(string path)
+    {
+        this.computerNode.Nodes.Clear();
+        foreach (string file in Directory.GetFiles(path))
+        {
+            string extension = Path.GetExtension(file).ToLowerInvariant();
+            if (extension == ".pst" || extension == ".ost")
+                this.computerNode.Nodes.Add(new TreeNode(Path.GetFileName(file)) { Tag = file });
+        }
+        this.computerNode.Expand();
+    }
+
+    private void FolderTreeView_AfterSelect(object sender, TreeViewEventArgs e)
+    {
+        if (e.Node.Tag is FolderInfo)
+            this.ShowFolder((FolderInfo)e.Node.Tag);
+        else if (e.Node.Tag is string && e.Node.Nodes.Count == 0 && (this.loadThread == null || !this.loadThread.IsAlive))
+        {
+            this.selectedFilePath = (string)e.Node.Tag;
+            this.progressBar.Visible = true;
+            this.progressLabel.Text = "Loading " + e.Node.Text;
+            this.loadThread = new Thread(() => this.LoadFile(e.Node));
+            this.loadThread.Start();
+        }
+    }
+
+    private void LoadFile(TreeNode fileNode)
+    {
+        try
+        {
+            PersonalStorage storage = PersonalStorage.FromFile(this.selectedFilePath);
+            this.Invoke(new MethodInvoker(() =>
+            {
+                this.AddFolder(fileNode.Nodes, storage.RootFolder);
+                fileNode.ExpandAll();
+            }));
+        }
+        catch (Exception ex)
+        {
+            this.Invoke(new MethodInvoker(() => MessageBox.Show((IWin32Window)this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand)));
+        }
+        this.Invoke(new MethodInvoker(() =>
+        {
+            this.progressBar.Visible = false;
+            this.progressLabel.Text = string.Empty;
+        }));
+    }
+
+    private void AddFolder(TreeNodeCollection nodes, FolderInfo folder)
+    {
+        TreeNode node = nodes.Add(folder.DisplayName);
+        node.Tag = folder;
+        foreach (FolderInfo subFolder in folder.GetSubFolders())
+            this.AddFolder(node.Nodes, subFolder);
+    }
+
+    private void ShowFolder(FolderInfo folder)
+    {
+        this.messages = new List<MapiMessage>(folder.EnumerateMapiMessages());
+        this.messageListView.Items.Clear();
+        foreach (MapiMessage message in this.messages)
+            this.messageListView.Items.Add(new ListViewItem(new string[5] { message.SenderName, message.Subject, message.DeliveryTime.ToString(), message.DisplayTo, message.Attachments.Count.ToString() }) { Tag = message });
+        this.messageCount = this.messages.Count;
+        this.statusLabel1.Text = this.messageCount + " messages";
+    }
+
+    private void MessageListView_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        if (this.messageListView.SelectedItems.Count == 0)
+            return;
+        this.selectedMessage = (MapiMessage)this.messageListView.SelectedItems[0].Tag;
+        this.headerLabel1.Text = "From: " + this.selectedMessage.SenderName;
+        this.headerLabel2.Text = "To: " + this.selectedMessage.DisplayTo;
+        this.headerLabel3.Text = "Subject: " + this.selectedMessage.Subject;
+        this.headerLabel4.Text = "Date: " + this.selectedMessage.DeliveryTime;
+        this.previewWebBrowser.DocumentText = this.selectedMessage.BodyHtml ?? "<pre>" + WebUtility.HtmlEncode(this.selectedMessage.Body) + "</pre>";
+        this.attachments = MailMessageInterpretorFactory.Instance.GetIntepretor(this.selectedMessage.MessageClass).Interpret(this.selectedMessage).Attachments;
+        this.attachmentListView.Items.Clear();
+        foreach (Aspose.Email.Mail.Attachment attachment in this.attachments)
+            this.attachmentListView.Items.Add(attachment.Name);
+    }
+
+    private void AttachmentListView_DoubleClick(object sender, EventArgs e)
+    {
+        Aspose.Email.Mail.Attachment attachment = this.attachments[this.attachmentListView.SelectedIndices[0]];
+        this.saveFileDialog.FileName = attachment.Name;
+        if (this.saveFileDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+            attachment.Save(this.saveFileDialog.FileName);
+    }
+
+    private void ExportMessages_Click(object sender, EventArgs e)
+    {
+        List<MapiMessage> selected = new List<MapiMessage>();
+        foreach (ListViewItem item in this.messageListView.SelectedItems)
+            selected.Add((MapiMessage)item.Tag);
+        new MessageDetailsForm(selected, this.IsUpgraded).ShowDialog((IWin32Window)this);
+    }
+
+    private void ExportFolders_Click(object sender, EventArgs e)
+    {
+        new TreeExportOptionsForm(this.folderTreeView, this.IsUpgraded).ShowDialog((IWin32Window)this);
+    }
+
+    private void Activation_Click(object sender, EventArgs e)
+    {
+        new ActivationForm().ShowDialog((IWin32Window)this);
+    }
+
+    private void LicenseInfo_Click(object sender, EventArgs e)
+    {
+        new LicenseInfoForm().ShowDialog((IWin32Window)this);
+    }
+
+    private void Exit_Click(object sender, EventArgs e)
+    {
+        this.Close();
     }
 
     protected override void Dispose(bool disposing)

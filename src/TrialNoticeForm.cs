@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TreeksLicensingLibrary2.EasyIntegration;
@@ -19,6 +20,29 @@ public sealed partial class TrialNoticeForm : Form
     public TrialNoticeForm()
     {
         this.InitializeComponent();
+    }
+
+    private void ActivateButton_Click(object sender, EventArgs e)
+    {
+        if (this.KeyTextBox.Text.Trim() == string.Empty)
+        {
+            MessageBox.Show((IWin32Window)this, "Please enter your licence key.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            return;
+        }
+        string str = this.licensing.ActivateSerial(this.KeyTextBox.Text, string.Empty, "", "");
+        if (str == LocalizedStrings.GetString(5667955))
+        {
+            Application.Restart();
+            this.DialogResult = DialogResult.OK;
+            this.Close();
+        }
+        else
+            MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+    }
+
+    private void TrialButton_Click(object sender, EventArgs e)
+    {
+        this.Close();
     }
 
     protected override void Dispose(bool disposing)
