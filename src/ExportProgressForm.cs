@@ -78,6 +78,7 @@ public sealed partial class ExportProgressForm : Form
 
     private void RunExport()
     {
+        Directory.CreateDirectory(Path.GetDirectoryName(this.backupFilePath));
         PersonalStorage storage = PersonalStorage.Create(this.backupFilePath, FileFormatVersion.Unicode);
         try
         {

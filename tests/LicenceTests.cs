@@ -24,4 +24,21 @@ public class LicenceTests
         string shown = Assert.Single(Dialogs.Answer(() => Dialogs.Click(notice, "ActivateButton_Click")));
         Assert.StartsWith("5660764Refused", shown);
     }
+
+    [Fact]
+    public void ActivationDialogSendsCodeWithOwnersSerialAndIsRefused()
+    {
+        ActivationDialog dialog = new ActivationDialog { Owner = new ActivationForm() };
+        ((ActivationForm)dialog.Owner).serialTextBox.Text = "AAAA-BBBB";
+        dialog.codeTextBox.Text = "1234";
+        string shown = Assert.Single(Dialogs.Answer(() => Dialogs.Click(dialog, "OkButton_Click")));
+        Assert.StartsWith("5660764Refused", shown);
+        Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+    }
+
+    [Fact]
+    public void LicenseInfoShowsUnlicensedStatus()
+    {
+        Assert.Equal("5668799", Dialogs.Get<Label>(new LicenseInfoForm(), "licenseStatusLabel").Text);
+    }
 }
