@@ -48,6 +48,7 @@ public sealed partial class TreeExportOptionsForm
         this.splitContainer.Panel2.Controls.Add((Control)this.dateFilterGroupBox);
         this.splitContainer.Panel2.Controls.Add((Control)this.exportButton);
         this.splitContainer.Panel2.Controls.Add((Control)this.cancelButton);
+        this.splitContainer.Size = new Size(714, 304);
         this.splitContainer.SplitterDistance = 250;
         this.folderTreeView.CheckBoxes = true;
         this.folderTreeView.Dock = DockStyle.Fill;
