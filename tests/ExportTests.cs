@@ -11,7 +11,7 @@ using Xunit;
 public class ExportTests
 {
     // Sets the options that MessageDetailsForm and TreeExportOptionsForm share, clicks Export and
-    // returns the messages box texts; the destination is a new folder.
+    // returns the message box texts; the destination is a new folder.
     private static List<string> Export(Form form, string destination, int format, DateTime? start = null, DateTime? end = null)
     {
         Dialogs.Get<TextBox>(form, "destinationTextBox").Text = destination;
