@@ -80,7 +80,7 @@ public class ExportTests
     private static TreeExportOptionsForm CheckedFolders(params string[] names)
     {
         TreeExportOptionsForm form = new TreeExportOptionsForm(Dialogs.Get<TreeView>(ViewerTests.OpenViewer(out string folder), "folderTreeView"), false);
-        foreach (TreeNode node in Dialogs.Get<TreeView>(form, "folderTreeView").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "mail.pst").Nodes[0].Nodes)
+        foreach (TreeNode node in ViewerTests.FileNode(Dialogs.Get<TreeView>(form, "folderTreeView"), "mail.pst").Nodes[0].Nodes)
             node.Checked = names.Contains(node.Text);
         return form;
     }

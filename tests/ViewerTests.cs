@@ -35,13 +35,19 @@ public class ViewerTests
         OutlookViewerForm viewer = new OutlookViewerForm(false);
         viewer.Show();
         Dialogs.Call(viewer, "OpenFolder", folder);
-        Select(viewer, Dialogs.Get<TreeView>(viewer, "folderTreeView").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "mail.pst"));
+        Select(viewer, FileNode(Dialogs.Get<TreeView>(viewer, "folderTreeView"), "mail.pst"));
         return viewer;
+    }
+
+    // The node of an opened file, under the computer node at the tree's root.
+    internal static TreeNode FileNode(TreeView tree, string name)
+    {
+        return tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
     }
 
     internal static TreeNode Folder(OutlookViewerForm viewer, string name)
     {
-        return Dialogs.Get<TreeView>(viewer, "folderTreeView").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "mail.pst").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+        return FileNode(Dialogs.Get<TreeView>(viewer, "folderTreeView"), "mail.pst").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
     }
 
     internal static void Select(OutlookViewerForm viewer, TreeNode node)
@@ -81,7 +87,7 @@ public class ViewerTests
     public void UnreadableFileIsToldAndViewerStaysUsable()
     {
         OutlookViewerForm viewer = OpenViewer(out string folder);
-        TreeNode broken = Dialogs.Get<TreeView>(viewer, "folderTreeView").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "broken.ost");
+        TreeNode broken = FileNode(Dialogs.Get<TreeView>(viewer, "folderTreeView"), "broken.ost");
         string shown = Assert.Single(Dialogs.Answer(() => Select(viewer, broken)));
         Assert.StartsWith("Not a readable .pst/.ost file", shown);
         Assert.Empty(broken.Nodes);
