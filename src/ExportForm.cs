@@ -23,6 +23,7 @@ public sealed class ExportForm : Form
 	private char[] digitChars = new char[13] {'0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' '};
 	private IContainer components = null;
 	private Thread exportThread = null;
+	private int failedCount = 0;
 	private ProgressBar progressBar;
 	private Label statusLabel;
 	private Button cancelButton;
@@ -47,8 +48,20 @@ public sealed class ExportForm : Form
 	private void ExportForm_Load(object sender, EventArgs e)
 	{
 		// The export runs on a worker thread so the dialog stays responsive; every control update
-		// from it goes through Invoke.
-		exportThread = new Thread(RunExport);
+		// from it goes through Invoke. A failure outside one message's save, such as a destination
+		// that cannot be created, counts every message as failed.
+		exportThread = new Thread(delegate()
+		{
+			try
+			{
+				RunExport();
+			}
+			catch (Exception exception) when (!(exception is ThreadAbortException))
+			{
+				failedCount = messages.Count;
+				Invoke(new MethodInvoker(CompleteExport));
+			}
+		});
 		exportThread.Start();
 	}
 
@@ -68,7 +81,7 @@ public sealed class ExportForm : Form
 			try
 			{
 				storage.Store.ChangeDisplayName(LocalizedStrings._512);
-				FolderInfo folder = storage.CreatePredefinedFolder(LocalizedStrings._513, StandardIpmFolder.Appointments);
+				FolderInfo folder = storage.CreatePredefinedFolder(LocalizedStrings._513, StandardIpmFolder.Inbox);
 				foreach(MapiMessage message in messages)
 				{
 					// Only the date parts are compared, so both range ends are inclusive: with
@@ -108,8 +121,8 @@ public sealed class ExportForm : Form
         Invoke(new MethodInvoker(delegate {
             statusLabel.Text = message.Subject;
         }));
-		// Any failure while naming or saving one message is swallowed, so that message is skipped
-		// and the loop goes on with the next.
+		// Any failure while naming or saving one message is counted, that message is skipped and
+		// the loop goes on with the next.
 		try
 		{
 			// Subjects longer than 25 characters keep only their first 24; a subject of exactly 25
@@ -157,14 +170,17 @@ public sealed class ExportForm : Form
 					SaveMessage(message, outputFolder + LocalizedStrings._516 + (LocalizedStrings._518 + message.DeliveryTime.ToString(LocalizedStrings._522).Replace('/', '-') + LocalizedStrings._524 + sender + LocalizedStrings._526 + name).Replace(':', '-'), saveFormat);
 					break;
 				case LocalizedStrings._529:
-					SaveMessage(message, outputFolder + LocalizedStrings._516 + (LocalizedStrings._518 + message.DeliveryTime.ToString(LocalizedStrings._519).Substring(0, 10) + LocalizedStrings._524 + sender + name).Replace(':', '-'), saveFormat);
+					SaveMessage(message, outputFolder + LocalizedStrings._516 + (LocalizedStrings._518 + message.DeliveryTime.ToString(LocalizedStrings._519).Substring(0, 10) + LocalizedStrings._524 + sender + LocalizedStrings._526 + name).Replace(':', '-'), saveFormat);
 					break;
 				default:
 					SaveMessage(message, outputFolder + LocalizedStrings._516 + (name + LocalizedStrings._518 + message.DeliveryTime.ToString(LocalizedStrings._522).Replace('/', '-') + LocalizedStrings._520).Replace(':', '-'), saveFormat);
 					break;
 			}
 		}
-		catch (Exception) {}
+		catch (Exception)
+		{
+			failedCount++;
+		}
 	}
 
 	private void SaveMessage(MapiMessage message, string basePath, string format)
@@ -188,12 +204,14 @@ public sealed class ExportForm : Form
 				mailMessage.Save(GetUniqueFileName(basePath + LocalizedStrings._537, LocalizedStrings._537), SaveOptions.DefaultMhtml);
 				break;
 			case LocalizedStrings._538:
-				// The plain-text branch writes only the body; the stream and writer are flushed
-				// here but not disposed.
-				FileStream stream = new FileStream(GetUniqueFileName(basePath + LocalizedStrings._539, LocalizedStrings._539), FileMode.Create);
-				TextWriter writer = new StreamWriter(stream);
-				writer.Write(mailMessage.Body);
-				writer.Flush();
+				// The plain-text branch writes only the body; the stream and writer are closed
+				// once it is written.
+				using (FileStream stream = new FileStream(GetUniqueFileName(basePath + LocalizedStrings._539, LocalizedStrings._539), FileMode.Create))
+				using (TextWriter writer = new StreamWriter(stream))
+				{
+					writer.Write(mailMessage.Body);
+					writer.Flush();
+				}
 				break;
 			default:
 				mailMessage.Save(GetUniqueFileName(basePath + LocalizedStrings._533, LocalizedStrings._533), SaveOptions.DefaultMsg);
@@ -363,9 +381,12 @@ public sealed class ExportForm : Form
 
 	private void CompleteExport()
 	{
-		// Sets the bar to full whether or not every message passed the filter.
+		// Sets the bar to full whether or not every message passed the filter. Messages that could
+		// not be saved are told, and the export then ends as Abort, not OK.
 		progressBar.Value = progressBar.Maximum;
 		statusLabel.Text = LocalizedStrings._713;
-		this.DialogResult = System.Windows.Forms.DialogResult.OK;
+		if (failedCount > 0)
+			MessageBox.Show(this, failedCount + " message(s) could not be exported.", Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+		this.DialogResult = failedCount > 0 ? System.Windows.Forms.DialogResult.Abort : System.Windows.Forms.DialogResult.OK;
 	}
 }

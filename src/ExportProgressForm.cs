@@ -72,7 +72,23 @@ public sealed partial class ExportProgressForm : Form
     private void ExportProgressForm_Load(object sender, EventArgs e)
     {
         this.progressBar.Maximum = this.sourceTreeView.GetNodeCount(true);
-        this.exportThread = new Thread(this.RunExport);
+        // A backup that cannot be written, such as to a destination that cannot be created, is told
+        // and ends as Abort.
+        this.exportThread = new Thread(() =>
+        {
+            try
+            {
+                this.RunExport();
+            }
+            catch (Exception exception)
+            {
+                this.Invoke(new MethodInvoker(() =>
+                {
+                    MessageBox.Show((IWin32Window)this, exception.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    this.DialogResult = DialogResult.Abort;
+                }));
+            }
+        });
         this.exportThread.Start();
     }
 

@@ -61,6 +61,7 @@ public class ExportTests
         Export(new MessageDetailsForm(Messages("Before", "Start", "End", "After"), false), folder, 6, new DateTime(2024, 3, 2, 12, 0, 0), new DateTime(2024, 3, 3));
         Assert.Equal(new[] { "_516End_539", "_516Start_539" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
         Assert.True(Holds(Path.Combine(folder, "_516End_539"), "Body of End", Encoding.UTF8));
+        using (File.Open(Path.Combine(folder, "_516End_539"), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
     }
 
     [Fact]
@@ -69,6 +70,22 @@ public class ExportTests
         string folder = NewFolder();
         Export(new MessageDetailsForm(Messages("Same", "Same"), false), folder, 4);
         Assert.Equal(2, Directory.GetFiles(folder).Length);
+    }
+
+    // A message that cannot be saved, and a destination that cannot be created, are told and the
+    // options stay open.
+    [Fact]
+    public void ExportFailuresAreTold()
+    {
+        string folder = NewFolder(), file = NewFolder();
+        Directory.CreateDirectory(Path.Combine(folder, "_516First_539"));
+        MessageDetailsForm form = new MessageDetailsForm(Messages("First", "Second"), false);
+        Assert.Equal(new[] { "1 message(s) could not be exported." }, Export(form, folder, 6));
+        Assert.True(form.Visible);
+        Assert.True(File.Exists(Path.Combine(folder, "_516Second_539")));
+        File.WriteAllText(file, "");
+        Assert.Equal(new[] { "2 message(s) could not be exported." }, Export(new MessageDetailsForm(Messages("First", "Second"), false), Path.Combine(file, "out"), 2));
+        Assert.Single(Export(CheckedFolders("Inbox"), Path.Combine(file, "out"), 1));
     }
 
     [Fact]

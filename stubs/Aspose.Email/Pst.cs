@@ -20,7 +20,7 @@ namespace Aspose.Email.Outlook.Pst
 
     public enum StandardIpmFolder
     {
-        Appointments
+        Inbox
     }
 
     public sealed class FolderInfo
