@@ -7,7 +7,7 @@ using TreeksLicensingLibrary2.EasyIntegration;
 public sealed class ActivationDialog : Form
 {
     private TLLInterface licensing = new TLLInterface(ImageResources.GetBinary(), LocalizedStrings.GetString(5668753));
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     internal Label codeLabel;
     internal TextBox codeTextBox;
     internal Button okButton;
@@ -26,7 +26,7 @@ public sealed class ActivationDialog : Form
             this.Close();
         }
         else
-            MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
     }
 
     protected override void Dispose(bool disposing)
@@ -58,9 +58,9 @@ public sealed class ActivationDialog : Form
         this.AutoScaleMode = AutoScaleMode.Font;
         this.BackColor = Color.White;
         this.ClientSize = new Size(442, 46);
-        this.Controls.Add((Control)this.codeLabel);
-        this.Controls.Add((Control)this.codeTextBox);
-        this.Controls.Add((Control)this.okButton);
+        this.Controls.Add(this.codeLabel);
+        this.Controls.Add(this.codeTextBox);
+        this.Controls.Add(this.okButton);
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;

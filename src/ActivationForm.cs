@@ -10,7 +10,7 @@ using TreeksLicensingLibrary2.EasyIntegration;
 public sealed class ActivationForm : Form
 {
     private TLLInterface licensing = new TLLInterface(ImageResources.GetBinary(), LocalizedStrings.GetString(5668753));
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     internal GroupBox trialGroupBox;
     internal Label trialDescriptionLabel;
     internal Button trialButton;
@@ -56,27 +56,27 @@ public sealed class ActivationForm : Form
 
     private void ActivateTrial()
     {
-        this.Invoke((Delegate)new MethodInvoker(this.ShowTrialProgress));
+        this.Invoke(new MethodInvoker(this.ShowTrialProgress));
         string str = this.licensing.ActivateTrial(string.Empty);
         try
         {
             if (str == LocalizedStrings.GetString(5667955))
             {
                 this.DialogResult = DialogResult.OK;
-                this.Invoke((Delegate)new MethodInvoker(this.CloseForm));
+                this.Invoke(new MethodInvoker(this.CloseForm));
             }
             else
             {
                 if (str.StartsWith(LocalizedStrings.GetString(5667962)))
-                    this.Invoke((Delegate)new MethodInvoker(this.ShowActivationDialog));
+                    this.Invoke(new MethodInvoker(this.ShowActivationDialog));
                 else
-                    MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.statusLabel.Text = LocalizedStrings.GetString(5660779);
                 this.trialButton.Enabled = true;
                 this.UseWaitCursor = false;
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -96,9 +96,9 @@ public sealed class ActivationForm : Form
         string str = this.licensing.ActivateHWID();
         if (str == LocalizedStrings.GetString(5667955))
         {
-            this.Invoke((Delegate)new MethodInvoker(() =>
+            this.Invoke(new MethodInvoker(() =>
             {
-                int num = (int)MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5667564), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(this, LocalizedStrings.GetString(5667564), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }));
             Application.Restart();
             this.DialogResult = DialogResult.OK;
@@ -107,7 +107,7 @@ public sealed class ActivationForm : Form
         else if (str.StartsWith(LocalizedStrings.GetString(5667962)))
         {
             ActivationDialog dialog = new ActivationDialog();
-            dialog.Owner = (Form)this;
+            dialog.Owner = this;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.DialogResult = DialogResult.OK;
@@ -123,7 +123,7 @@ public sealed class ActivationForm : Form
             this.UseWaitCursor = false;
             this.serialButton.Enabled = true;
             if (this.InvokeRequired)
-                this.Invoke((Delegate)new MethodInvoker(this.ShowSerialInput));
+                this.Invoke(new MethodInvoker(this.ShowSerialInput));
             else
                 this.ShowSerialInput();
         }
@@ -140,7 +140,7 @@ public sealed class ActivationForm : Form
     private void ActivateBySerial()
     {
         string activationCode = string.Empty;
-        this.Invoke((Delegate)new MethodInvoker(() =>
+        this.Invoke(new MethodInvoker(() =>
         {
             this.trialButton.Enabled = false;
             this.statusLabel.Text = LocalizedStrings.GetString(5660338);
@@ -149,14 +149,14 @@ public sealed class ActivationForm : Form
         string str = this.licensing.ActivateSerial(this.serialTextBox.Text, activationCode, "", "");
         if (str == LocalizedStrings.GetString(5667955))
         {
-            this.Invoke((Delegate)new MethodInvoker(() => Application.Restart()));
+            this.Invoke(new MethodInvoker(() => Application.Restart()));
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
         else if (str.StartsWith(LocalizedStrings.GetString(5667962)))
         {
             ActivationDialog dialog = new ActivationDialog();
-            dialog.Owner = (Form)this;
+            dialog.Owner = this;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.DialogResult = DialogResult.OK;
@@ -168,10 +168,10 @@ public sealed class ActivationForm : Form
             this.serialTextBox.Text = string.Empty;
         }
         else
-            this.Invoke((Delegate)new MethodInvoker(() =>
+            this.Invoke(new MethodInvoker(() =>
             {
                 this.UseWaitCursor = false;
-                int num = (int)MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5667408), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, LocalizedStrings.GetString(5667408), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.serialLabel.Text = LocalizedStrings.GetString(5667408);
                 this.serialButton.Enabled = true;
             }));
@@ -211,7 +211,7 @@ public sealed class ActivationForm : Form
         this.statusGroupBox.SuspendLayout();
         this.SuspendLayout();
         this.trialGroupBox.BackColor = Color.White;
-        this.trialGroupBox.Controls.Add((Control)this.trialDescriptionLabel);
+        this.trialGroupBox.Controls.Add(this.trialDescriptionLabel);
         this.trialGroupBox.Location = new Point(10, 10);
         this.trialGroupBox.Margin = new Padding(1);
         this.trialGroupBox.Name = LocalizedStrings.GetString(5660607);
@@ -237,9 +237,9 @@ public sealed class ActivationForm : Form
         this.trialButton.UseVisualStyleBackColor = true;
         this.trialButton.Click += new EventHandler(this.TrialButton_Click);
         this.serialGroupBox.BackColor = Color.White;
-        this.serialGroupBox.Controls.Add((Control)this.serialTextBox);
-        this.serialGroupBox.Controls.Add((Control)this.serialLabel);
-        this.serialGroupBox.Controls.Add((Control)this.serialButton);
+        this.serialGroupBox.Controls.Add(this.serialTextBox);
+        this.serialGroupBox.Controls.Add(this.serialLabel);
+        this.serialGroupBox.Controls.Add(this.serialButton);
         this.serialGroupBox.Location = new Point(10, 200);
         this.serialGroupBox.Name = LocalizedStrings.GetString(5667945);
         this.serialGroupBox.Size = new Size(442, 56);
@@ -267,8 +267,8 @@ public sealed class ActivationForm : Form
         this.serialButton.UseVisualStyleBackColor = true;
         this.serialButton.Click += new EventHandler(this.SerialButton_Click);
         this.hwidGroupBox.BackColor = Color.White;
-        this.hwidGroupBox.Controls.Add((Control)this.hwidLabel);
-        this.hwidGroupBox.Controls.Add((Control)this.buyButton);
+        this.hwidGroupBox.Controls.Add(this.hwidLabel);
+        this.hwidGroupBox.Controls.Add(this.buyButton);
         this.hwidGroupBox.Location = new Point(10, 138);
         this.hwidGroupBox.Name = LocalizedStrings.GetString(5667626);
         this.hwidGroupBox.Size = new Size(442, 56);
@@ -290,8 +290,8 @@ public sealed class ActivationForm : Form
         this.buyButton.UseVisualStyleBackColor = true;
         this.buyButton.Click += new EventHandler(this.BuyButton_Click);
         this.statusGroupBox.BackColor = Color.White;
-        this.statusGroupBox.Controls.Add((Control)this.statusLabel);
-        this.statusGroupBox.Controls.Add((Control)this.trialButton);
+        this.statusGroupBox.Controls.Add(this.statusLabel);
+        this.statusGroupBox.Controls.Add(this.trialButton);
         this.statusGroupBox.Location = new Point(10, 76);
         this.statusGroupBox.Name = LocalizedStrings.GetString(5660539);
         this.statusGroupBox.Size = new Size(442, 56);
@@ -309,10 +309,10 @@ public sealed class ActivationForm : Form
         this.AutoScaleMode = AutoScaleMode.Font;
         this.BackColor = Color.White;
         this.ClientSize = new Size(465, 267);
-        this.Controls.Add((Control)this.trialGroupBox);
-        this.Controls.Add((Control)this.serialGroupBox);
-        this.Controls.Add((Control)this.hwidGroupBox);
-        this.Controls.Add((Control)this.statusGroupBox);
+        this.Controls.Add(this.trialGroupBox);
+        this.Controls.Add(this.serialGroupBox);
+        this.Controls.Add(this.hwidGroupBox);
+        this.Controls.Add(this.statusGroupBox);
         this.Icon = (Icon)componentResourceManager.GetObject(LocalizedStrings.GetString(5668152));
         this.MaximizeBox = false;
         this.MaximumSize = new Size(481, 306);
@@ -346,7 +346,7 @@ public sealed class ActivationForm : Form
     private void ShowActivationDialog()
     {
         ActivationDialog dialog = new ActivationDialog();
-        dialog.Owner = (Form)this;
+        dialog.Owner = this;
         if (dialog.ShowDialog() == DialogResult.OK)
         {
             this.DialogResult = DialogResult.OK;

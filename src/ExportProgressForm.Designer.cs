@@ -22,9 +22,9 @@ public sealed partial class ExportProgressForm
         this.AutoScaleDimensions = new SizeF(6f, 13f);
         this.AutoScaleMode = AutoScaleMode.Font;
         this.ClientSize = new Size(551, 122);
-        this.Controls.Add((Control)this.statusLabel);
-        this.Controls.Add((Control)this.progressBar);
-        this.Controls.Add((Control)this.cancelButton);
+        this.Controls.Add(this.statusLabel);
+        this.Controls.Add(this.progressBar);
+        this.Controls.Add(this.cancelButton);
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;

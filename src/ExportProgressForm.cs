@@ -50,7 +50,7 @@ public sealed partial class ExportProgressForm : Form
       ' '
     };
     private string backupFilePath;
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     private Thread exportThread;
     private Button cancelButton;
     private ProgressBar progressBar;
@@ -84,7 +84,7 @@ public sealed partial class ExportProgressForm : Form
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    MessageBox.Show((IWin32Window)this, exception.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(this, exception.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.DialogResult = DialogResult.Abort;
                 }));
             }

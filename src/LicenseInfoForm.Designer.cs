@@ -21,9 +21,9 @@ public sealed partial class LicenseInfoForm
         this.AutoScaleMode = AutoScaleMode.Font;
         this.BackColor = Color.White;
         this.ClientSize = new Size(300, 96);
-        this.Controls.Add((Control)this.titleLabel);
-        this.Controls.Add((Control)this.licenseStatusLabel);
-        this.Controls.Add((Control)this.editionLabel);
+        this.Controls.Add(this.titleLabel);
+        this.Controls.Add(this.licenseStatusLabel);
+        this.Controls.Add(this.editionLabel);
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;

@@ -21,7 +21,7 @@ public sealed partial class LicenseInfoForm : Form
     private Label infoLabel6;
     private Label editionLabel;
     private TLLInterface licensing = new TLLInterface(ImageResources.GetBinary(), LocalizedStrings.GetString(5668753));
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
 
     public LicenseInfoForm()
     {

@@ -10,7 +10,7 @@ public sealed partial class MessageDetailsForm : Form
     internal static readonly object[] NamingOptions = new object[8] { LocalizedStrings._515, LocalizedStrings._517, LocalizedStrings._521, LocalizedStrings._523, LocalizedStrings._525, LocalizedStrings._527, LocalizedStrings._528, LocalizedStrings._529 };
     private static readonly string[] formats = new string[6] { LocalizedStrings._509, LocalizedStrings._530, LocalizedStrings._532, LocalizedStrings._534, LocalizedStrings._536, LocalizedStrings._538 };
     private bool IsUpgraded { get; set; }
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     private List<MapiMessage> messages;
     private Button exportButton;
     private Button cancelButton;
@@ -59,7 +59,7 @@ public sealed partial class MessageDetailsForm : Form
 
     private void BrowsePictureBox_Click(object sender, EventArgs e)
     {
-        if (this.folderBrowserDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+        if (this.folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
             this.destinationTextBox.Text = this.folderBrowserDialog.SelectedPath;
     }
 
@@ -73,7 +73,7 @@ public sealed partial class MessageDetailsForm : Form
     {
         if (destinationTextBox.Text.Trim() == string.Empty)
         {
-            MessageBox.Show((IWin32Window)owner, "Please choose a destination folder.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageBox.Show(owner, "Please choose a destination folder.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return null;
         }
         return destinationTextBox.Text.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;

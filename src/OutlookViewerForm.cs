@@ -54,7 +54,7 @@ public sealed partial class OutlookViewerForm : Form
       '~'
     };
     private bool IsUpgraded { get; set; }
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     private MenuStrip mainMenuStrip;
     private ToolStripMenuItem mainMenuItem1;
     private ToolStripMenuItem mainMenuItem2;
@@ -161,7 +161,7 @@ public sealed partial class OutlookViewerForm : Form
 
     private void OpenFolder_Click(object sender, EventArgs e)
     {
-        if (this.folderBrowserDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+        if (this.folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
             this.OpenFolder(this.folderBrowserDialog.SelectedPath);
     }
 
@@ -204,7 +204,7 @@ public sealed partial class OutlookViewerForm : Form
         }
         catch (Exception ex)
         {
-            this.Invoke(new MethodInvoker(() => MessageBox.Show((IWin32Window)this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand)));
+            this.Invoke(new MethodInvoker(() => MessageBox.Show(this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand)));
         }
         this.Invoke(new MethodInvoker(() =>
         {
@@ -251,7 +251,7 @@ public sealed partial class OutlookViewerForm : Form
     {
         Aspose.Email.Mail.Attachment attachment = this.attachments[this.attachmentListView.SelectedIndices[0]];
         this.saveFileDialog.FileName = attachment.Name;
-        if (this.saveFileDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+        if (this.saveFileDialog.ShowDialog(this) == DialogResult.OK)
             attachment.Save(this.saveFileDialog.FileName);
     }
 
@@ -260,22 +260,22 @@ public sealed partial class OutlookViewerForm : Form
         List<MapiMessage> selected = new List<MapiMessage>();
         foreach (ListViewItem item in this.messageListView.SelectedItems)
             selected.Add((MapiMessage)item.Tag);
-        new MessageDetailsForm(selected, this.IsUpgraded).ShowDialog((IWin32Window)this);
+        new MessageDetailsForm(selected, this.IsUpgraded).ShowDialog(this);
     }
 
     private void ExportFolders_Click(object sender, EventArgs e)
     {
-        new TreeExportOptionsForm(this.folderTreeView, this.IsUpgraded).ShowDialog((IWin32Window)this);
+        new TreeExportOptionsForm(this.folderTreeView, this.IsUpgraded).ShowDialog(this);
     }
 
     private void Activation_Click(object sender, EventArgs e)
     {
-        new ActivationForm().ShowDialog((IWin32Window)this);
+        new ActivationForm().ShowDialog(this);
     }
 
     private void LicenseInfo_Click(object sender, EventArgs e)
     {
-        new LicenseInfoForm().ShowDialog((IWin32Window)this);
+        new LicenseInfoForm().ShowDialog(this);
     }
 
     private void Exit_Click(object sender, EventArgs e)

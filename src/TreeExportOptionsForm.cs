@@ -10,7 +10,7 @@ public sealed partial class TreeExportOptionsForm : Form
 {
     private bool IsUpgraded { get; set; }
     private bool isProcessing = false;
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
     private Button exportButton;
     private Button cancelButton;
     private GroupBox optionGroupBox;
@@ -52,7 +52,7 @@ public sealed partial class TreeExportOptionsForm : Form
         this.CollectCheckedFolders(this.folderTreeView.Nodes, folderNodes);
         if (folderNodes.Count == 0)
         {
-            MessageBox.Show((IWin32Window)this, "Please check the folders to export.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageBox.Show(this, "Please check the folders to export.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return;
         }
         string destination = MessageDetailsForm.GetDestination(this, this.destinationTextBox);
@@ -98,7 +98,7 @@ public sealed partial class TreeExportOptionsForm : Form
 
     private void BrowsePictureBox_Click(object sender, EventArgs e)
     {
-        if (this.folderBrowserDialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+        if (this.folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
             this.destinationTextBox.Text = this.folderBrowserDialog.SelectedPath;
     }
 

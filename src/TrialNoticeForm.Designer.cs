@@ -17,9 +17,9 @@ public sealed partial class TrialNoticeForm
         this.TrialGroupBox.SuspendLayout();
         this.SuspendLayout();
         this.KeyGroupBox.BackColor = Color.White;
-        this.KeyGroupBox.Controls.Add((Control)this.KeyLabel);
-        this.KeyGroupBox.Controls.Add((Control)this.KeyTextBox);
-        this.KeyGroupBox.Controls.Add((Control)this.ActivateButton);
+        this.KeyGroupBox.Controls.Add(this.KeyLabel);
+        this.KeyGroupBox.Controls.Add(this.KeyTextBox);
+        this.KeyGroupBox.Controls.Add(this.ActivateButton);
         this.KeyGroupBox.Location = new Point(10, 10);
         this.KeyGroupBox.Size = new Size(442, 56);
         this.KeyGroupBox.TabIndex = 0;
@@ -38,8 +38,8 @@ public sealed partial class TrialNoticeForm
         this.ActivateButton.UseVisualStyleBackColor = true;
         this.ActivateButton.Click += new EventHandler(this.ActivateButton_Click);
         this.TrialGroupBox.BackColor = Color.White;
-        this.TrialGroupBox.Controls.Add((Control)this.TrialLabel);
-        this.TrialGroupBox.Controls.Add((Control)this.TrialButton);
+        this.TrialGroupBox.Controls.Add(this.TrialLabel);
+        this.TrialGroupBox.Controls.Add(this.TrialButton);
         this.TrialGroupBox.Location = new Point(10, 72);
         this.TrialGroupBox.Size = new Size(442, 56);
         this.TrialGroupBox.TabIndex = 1;
@@ -58,8 +58,8 @@ public sealed partial class TrialNoticeForm
         this.AutoScaleMode = AutoScaleMode.Font;
         this.BackColor = Color.White;
         this.ClientSize = new Size(465, 140);
-        this.Controls.Add((Control)this.KeyGroupBox);
-        this.Controls.Add((Control)this.TrialGroupBox);
+        this.Controls.Add(this.KeyGroupBox);
+        this.Controls.Add(this.TrialGroupBox);
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;

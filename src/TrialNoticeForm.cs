@@ -15,7 +15,7 @@ public sealed partial class TrialNoticeForm : Form
     internal Label TrialLabel;
     internal Button TrialButton;
     private TLLInterface licensing = new TLLInterface(ImageResources.GetBinary(), LocalizedStrings.GetString(5668753));
-    private IContainer components = (IContainer)null;
+    private IContainer components = null;
 
     public TrialNoticeForm()
     {
@@ -26,7 +26,7 @@ public sealed partial class TrialNoticeForm : Form
     {
         if (this.KeyTextBox.Text.Trim() == string.Empty)
         {
-            MessageBox.Show((IWin32Window)this, "Please enter your licence key.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageBox.Show(this, "Please enter your licence key.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return;
         }
         string str = this.licensing.ActivateSerial(this.KeyTextBox.Text, string.Empty, "", "");
@@ -37,7 +37,7 @@ public sealed partial class TrialNoticeForm : Form
             this.Close();
         }
         else
-            MessageBox.Show((IWin32Window)this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(this, LocalizedStrings.GetString(5660764) + str, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
     }
 
     private void TrialButton_Click(object sender, EventArgs e)
