@@ -20,7 +20,7 @@ public sealed class ExportForm : Form
 	private DateTime endDate;
 	private string namingConvention;
 	private char[] invalidFileNameChars = new char[14] {'\\', '/', ':', '*', '?', '\"', '<', '>', '|', '[', ']', '^', '`', '~'};
-	private char[] digitChars = new char[13] {'0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' '};
+	private char[] duplicateSuffixChars = new char[13] {'0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' '};
 	private IContainer components = null;
 	private Thread exportThread = null;
 	private int failedCount = 0;
@@ -71,8 +71,7 @@ public sealed class ExportForm : Form
 	    // the first increment; Value is zeroed before Maximum changes.
 	    Invoke(new MethodInvoker(ResetProgress) );
 		Directory.CreateDirectory(outputFolder);
-		bool isPst = saveFormat == LocalizedStrings._509;
-		if (isPst)
+		if (saveFormat == LocalizedStrings._509)
 		{
 			// The file name embeds the current long time with ':' replaced by '-', since ':' is
 			// not allowed in Windows file names; two exports within the same second would produce
@@ -87,8 +86,7 @@ public sealed class ExportForm : Form
 					// Only the date parts are compared, so both range ends are inclusive: with
 					// start and end both set to one day, every message delivered at any time on
 					// that day is kept.
-					bool outOfRange = filterByDate && (message.DeliveryTime.Date < startDate.Date || message.DeliveryTime.Date > endDate.Date);
-					if (outOfRange)
+					if (filterByDate && (message.DeliveryTime.Date < startDate.Date || message.DeliveryTime.Date > endDate.Date))
 						continue;
 					folder.AddMessage(message);
 					// Progress only advances for messages that pass the filter, while the maximum
@@ -106,8 +104,7 @@ public sealed class ExportForm : Form
 		{
 			foreach(MapiMessage message in messages)
 			{
-				bool outOfRange = filterByDate && (message.DeliveryTime.Date < startDate.Date || message.DeliveryTime.Date > endDate.Date);
-				if (outOfRange)
+				if (filterByDate && (message.DeliveryTime.Date < startDate.Date || message.DeliveryTime.Date > endDate.Date))
 					continue;
 				ExportMessage(message);
 				Invoke(new MethodInvoker(delegate {progressBar.Value += 1;}));
@@ -130,8 +127,7 @@ public sealed class ExportForm : Form
 			string name = message.Subject != null && message.Subject.Length > 25 ? message.Subject.Substring(0, 24) : message.Subject;
 			// A null or empty subject gets a fixed fallback name; only non-empty subjects have
 			// their forbidden characters replaced.
-			bool isEmpty = name == string.Empty || name == null;
-			if (isEmpty)
+			if (name == string.Empty || name == null)
 				name = LocalizedStrings._514;
 			else
 			{
@@ -225,14 +221,12 @@ public sealed class ExportForm : Form
 	/// </summary>
 	private string GetUniqueFileName(string path, string extension)
 	{
-		bool exists = File.Exists(path);
-		if (exists)
+		if (File.Exists(path))
 		{
 			string directory = Path.GetDirectoryName(path);
 			string fileName = Path.GetFileNameWithoutExtension(path);
 			string fileExtension = string.Empty;
-			bool noExtension = extension == string.Empty;
-			if (noExtension)
+			if (extension == string.Empty)
 				fileExtension = Path.GetExtension(path);
 			else
 				fileExtension = extension;
@@ -240,11 +234,10 @@ public sealed class ExportForm : Form
 			Regex counterRegex = new Regex(LocalizedStrings._540);
 			Match match = counterRegex.Match(fileName);
 			string separator = LocalizedStrings._541;
-			bool hasCounter = match.Success;
 			// When the name already carries a counter, numbering continues from it and that
 			// counter text is removed from the base name, so repeated collisions do not stack
 			// counters.
-			if (hasCounter)
+			if (match.Success)
 			{
 				separator = string.Empty;
 				string counterText = match.Groups[1].Captures[0].Value;
@@ -284,8 +277,7 @@ public sealed class ExportForm : Form
 
 	protected override void Dispose(bool disposing)
 	{
-		bool disposeComponents = disposing && components != null;
-		if (disposeComponents)
+		if (disposing && components != null)
 			components.Dispose();
 		base.Dispose(disposing);
 	}
@@ -387,6 +379,6 @@ public sealed class ExportForm : Form
 		statusLabel.Text = LocalizedStrings._713;
 		if (failedCount > 0)
 			MessageBox.Show(this, failedCount + " message(s) could not be exported.", Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-		this.DialogResult = failedCount > 0 ? System.Windows.Forms.DialogResult.Abort : System.Windows.Forms.DialogResult.OK;
+		this.DialogResult = failedCount > 0 ? DialogResult.Abort : DialogResult.OK;
 	}
 }
