@@ -56,18 +56,18 @@ public sealed partial class OutlookViewerForm : Form
     private bool IsUpgraded { get; set; }
     private IContainer components = null;
     private MenuStrip mainMenuStrip;
-    private ToolStripMenuItem mainMenuItem1;
-    private ToolStripMenuItem mainMenuItem2;
+    private ToolStripMenuItem fileMenuItem;
+    private ToolStripMenuItem helpMenuItem;
     private FileSystemWatcher fileSystemWatcher;
     private ToolStrip mainToolStrip;
-    private ToolStripButton toolStripButton1;
+    private ToolStripButton openFolderButton;
     private ToolStripButton toolStripButton2;
     private ToolStripButton fullVersionButton1;
     private ToolStripButton fullVersionButton2;
     private ImageList treeImageList;
     private ImageList listImageList;
     private ContextMenuStrip treeContextMenu;
-    private ToolStripMenuItem treeMenuItem1;
+    private ToolStripMenuItem treeExportFoldersMenuItem;
     private ToolStripMenuItem treeMenuItem2;
     private ToolStripMenuItem treeMenuItem3;
     private ToolStripMenuItem treeMenuItem4;
@@ -82,18 +82,18 @@ public sealed partial class OutlookViewerForm : Form
     private ToolStripMenuItem trayMenuItem4;
     private SplitContainer mainSplitContainer;
     private Panel headerPanel;
-    private Label headerLabel1;
-    private Label headerLabel2;
-    private Label headerLabel3;
-    private Label headerLabel4;
+    private Label fromLabel;
+    private Label toLabel;
+    private Label subjectLabel;
+    private Label dateLabel;
     private TreeView folderTreeView;
     private SplitContainer messageSplitContainer;
     private ListView messageListView;
-    private ColumnHeader messageColumn1;
-    private ColumnHeader messageColumn2;
-    private ColumnHeader messageColumn3;
-    private ColumnHeader messageColumn4;
-    private ColumnHeader messageColumn5;
+    private ColumnHeader fromColumn;
+    private ColumnHeader subjectColumn;
+    private ColumnHeader dateColumn;
+    private ColumnHeader toColumn;
+    private ColumnHeader attachmentsColumn;
     private TabControl previewTabControl;
     private TabPage previewTabPage;
     private WebBrowser previewWebBrowser;
@@ -105,7 +105,7 @@ public sealed partial class OutlookViewerForm : Form
     private Label detailsLabel4;
     private PictureBox detailsPictureBox;
     private StatusStrip statusStrip;
-    private ToolStripStatusLabel statusLabel1;
+    private ToolStripStatusLabel messageCountLabel;
     private ToolStripStatusLabel statusLabel2;
     private LinkLabel linkLabel;
     private ListView attachmentListView;
@@ -114,12 +114,12 @@ public sealed partial class OutlookViewerForm : Form
     private ImageList imageList3;
     private ToolStripButton toolStripButton3;
     private FolderBrowserDialog folderBrowserDialog;
-    private ToolStripMenuItem menuItem1;
-    private ToolStripMenuItem menuItem2;
-    private ToolStripMenuItem menuItem3;
-    private ToolStripMenuItem menuItem4;
-    private ToolStripMenuItem menuItem5;
-    private ToolStripMenuItem menuItem6;
+    private ToolStripMenuItem openFolderMenuItem;
+    private ToolStripMenuItem exportMessagesMenuItem;
+    private ToolStripMenuItem exportFoldersMenuItem;
+    private ToolStripMenuItem exitMenuItem;
+    private ToolStripMenuItem activationMenuItem;
+    private ToolStripMenuItem licenseInfoMenuItem;
     private ToolStripMenuItem menuItem7;
     private ToolStripMenuItem menuItem8;
     private CheckBox optionCheckBox;
@@ -228,7 +228,7 @@ public sealed partial class OutlookViewerForm : Form
         foreach (MapiMessage message in this.messages)
             this.messageListView.Items.Add(new ListViewItem(new string[5] { message.SenderName, message.Subject, message.DeliveryTime.ToString(), message.DisplayTo, message.Attachments.Count.ToString() }) { Tag = message });
         this.messageCount = this.messages.Count;
-        this.statusLabel1.Text = this.messageCount + " messages";
+        this.messageCountLabel.Text = this.messageCount + " messages";
     }
 
     private void MessageListView_SelectedIndexChanged(object sender, EventArgs e)
@@ -236,10 +236,10 @@ public sealed partial class OutlookViewerForm : Form
         if (this.messageListView.SelectedItems.Count == 0)
             return;
         this.selectedMessage = (MapiMessage)this.messageListView.SelectedItems[0].Tag;
-        this.headerLabel1.Text = "From: " + this.selectedMessage.SenderName;
-        this.headerLabel2.Text = "To: " + this.selectedMessage.DisplayTo;
-        this.headerLabel3.Text = "Subject: " + this.selectedMessage.Subject;
-        this.headerLabel4.Text = "Date: " + this.selectedMessage.DeliveryTime;
+        this.fromLabel.Text = "From: " + this.selectedMessage.SenderName;
+        this.toLabel.Text = "To: " + this.selectedMessage.DisplayTo;
+        this.subjectLabel.Text = "Subject: " + this.selectedMessage.Subject;
+        this.dateLabel.Text = "Date: " + this.selectedMessage.DeliveryTime;
         this.previewWebBrowser.DocumentText = this.selectedMessage.BodyHtml ?? "<pre>" + WebUtility.HtmlEncode(this.selectedMessage.Body) + "</pre>";
         this.attachments = MailMessageInterpretorFactory.Instance.GetIntepretor(this.selectedMessage.MessageClass).Interpret(this.selectedMessage).Attachments;
         this.attachmentListView.Items.Clear();

@@ -65,10 +65,10 @@ public class ViewerTests
         Assert.Equal(new[] { "broken.ost", "mail.pst" }, Dialogs.Get<TreeView>(viewer, "folderTreeView").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
         Select(viewer, Folder(viewer, "Inbox"));
         Assert.Equal(new[] { "First", "Second", "Third" }, Dialogs.Get<ListView>(viewer, "messageListView").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
-        Assert.Equal("3 messages", Dialogs.Get<ToolStripStatusLabel>(viewer, "statusLabel1").Text);
+        Assert.Equal("3 messages", Dialogs.Get<ToolStripStatusLabel>(viewer, "messageCountLabel").Text);
         Dialogs.Get<ListView>(viewer, "messageListView").Items[0].Selected = true;
-        Assert.Equal("Subject: First", Dialogs.Get<Label>(viewer, "headerLabel3").Text);
-        Assert.Equal("From: Ann", Dialogs.Get<Label>(viewer, "headerLabel1").Text);
+        Assert.Equal("Subject: First", Dialogs.Get<Label>(viewer, "subjectLabel").Text);
+        Assert.Equal("From: Ann", Dialogs.Get<Label>(viewer, "fromLabel").Text);
         Assert.Equal("notes.txt", Dialogs.Get<ListView>(viewer, "attachmentListView").Items.Cast<ListViewItem>().Single().Text);
         string saved = Path.Combine(folder, "saved.txt");
         Dialogs.Get<TabControl>(viewer, "previewTabControl").SelectedIndex = 1;
@@ -92,6 +92,6 @@ public class ViewerTests
         Assert.StartsWith("Not a readable .pst/.ost file", shown);
         Assert.Empty(broken.Nodes);
         Select(viewer, Folder(viewer, "Sent"));
-        Assert.Equal("1 messages", Dialogs.Get<ToolStripStatusLabel>(viewer, "statusLabel1").Text);
+        Assert.Equal("1 messages", Dialogs.Get<ToolStripStatusLabel>(viewer, "messageCountLabel").Text);
     }
 }
